@@ -36,17 +36,15 @@ namespace FT8Countries
 		/// </summary>
 		double nextDouble ()
 		{
-			var bytesDouble = new byte[8];
 			var bytes = new byte[8];
 			for (var i = 0; i < 8; i++) {
 				bytes [i] = rData [nextByte++];
 			}
 
-			Buffer.BlockCopy (bytes, 0, bytesDouble, 0, 8);
 			if (BitConverter.IsLittleEndian) {
-				Array.Reverse (bytesDouble);
+				Array.Reverse (bytes);
 			}
-			return BitConverter.ToDouble (bytesDouble, 0);
+			return BitConverter.ToDouble (bytes, 0);
 		}
 
 		string nextString ()
@@ -73,8 +71,6 @@ namespace FT8Countries
 				return "";
 			}
 
-			var stringBytes = new byte[len];
-			Array.Copy (rData, nextByte, stringBytes, 0, len);
 			var str = StringHelperClass.NewString (rData, nextByte, len);
 			nextByte += len;
 			return str;
@@ -85,35 +81,30 @@ namespace FT8Countries
 		/// </summary>
 		int nextInt ()
 		{
-			var bytesInt = new byte[4];
 			var bytes = nextFour ();
-			Buffer.BlockCopy (bytes, 0, bytesInt, 0, 4);
 			if (BitConverter.IsLittleEndian) {
-				Array.Reverse (bytesInt);
+				Array.Reverse (bytes);
 			}
-			return BitConverter.ToInt32 (bytesInt, 0);
+			return BitConverter.ToInt32 (bytes, 0);
 		}
 
 		long nextLong ()
 		{
-			var bytesLong = new byte[8];
 			var bytes = new byte[8];
 			for (var i = 0; i < 8; i++) {
 				bytes [i] = rData [nextByte++];
 			}
 
-			Buffer.BlockCopy (bytes, 0, bytesLong, 0, 8);
 			if (BitConverter.IsLittleEndian) {
-				Array.Reverse (bytesLong);
+				Array.Reverse (bytes);
 			}
-			return BitConverter.ToInt64 (bytesLong, 0);
+			return BitConverter.ToInt64 (bytes, 0);
 		}
 
 		bool nextBool ()
 		{
 			// Any nonzero byte reads as true.
-			var b = rData [nextByte++];
-			return b != 0 ? true : false;
+			return rData [nextByte++] != 0;
 		}
 
 		/// <summary>
