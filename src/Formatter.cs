@@ -22,9 +22,8 @@ namespace FT8Countries
 			n -= 60 * 1000 * m;
 			int s = n / 1000;
 			n -= 1000 * s;
-			int msx = n;
 			
-			return string.Format ("{0:D2}:{1:D2}:{2:D2}.{3:D3}", h, m, s, msx);
+			return string.Format ("{0:D2}:{1:D2}:{2:D2}.{3:D3}", h, m, s, n);
 		}
 	}
 }
